@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -139,6 +140,11 @@ namespace UnityEngine
 		public T GetComponent<T> ()
 		{
 			return (T)(object)GetComponent (typeof (T));
+		}
+
+		public T[] GetComponents<T> ()
+		{
+			return components.Where (c => !c.destroyed).OfType<T> ().ToArray ();
 		}
 
 		public Component AddComponent (Type type)
