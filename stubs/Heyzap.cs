@@ -60,6 +60,7 @@ namespace Heyzap
 
 		public static bool IsAvailable ()
 		{
+			Debug.Log ("ad: rewarded video available: " + ready);
 			return ready;
 		}
 
@@ -73,6 +74,7 @@ namespace Heyzap
 		/// <summary>A listener set while a video plays hears that it was watched to the end.</summary>
 		public static void SetDisplayListener (AdDisplayListener listener)
 		{
+			Debug.Log ("ad: rewarded video listener set");
 			if (!playing)
 				return;
 			playing = false;
