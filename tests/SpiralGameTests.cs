@@ -41,7 +41,7 @@ namespace Tests
 			Assert.Equal (1, Host.Count ("You've successfully logged in"));
 			Assert.Equal (3, Clones ("slide"));
 			Assert.True (Clones ("debris") > 0 && Clones ("debris") == Clones ("TRIGGER"));
-			Assert.True (PlayerLoop.Objects.Any (o => o.tag == "Gem"));
+			Assert.Contains (PlayerLoop.Objects, o => o.tag == "Gem");
 			Assert.Equal (1, Host.Count ("sound: opening"));
 			Assert.DoesNotContain ("ad: banner shown at the bottom", Host.Log);
 			commands.Do ("tap\nwait 0.1");
