@@ -59,7 +59,8 @@ namespace UnityEngine
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			foreach (KeyValuePair<Object, Object> pair in map)
-				pair.Value.Remap (pair.Key, map);
+				if (pair.Key is Component part && !(part is Transform))
+					CopyFields (part, (Component)pair.Value, map);
 			PlayerLoop.WakeUp (copy);
 			return original is Component ? copy.GetComponent (original.GetType ()) : copy;
 		}
@@ -81,16 +82,19 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>Points the copy's references to parts of the cloned tree at their clones.</summary>
-		internal virtual void Remap (Object original, Dictionary<Object, Object> map)
+		/// <summary>Copies a component's field values; references to parts of the cloned tree go to their clones.</summary>
+		static void CopyFields (Component original, Component copy, Dictionary<Object, Object> map)
 		{
-			for (Type t = GetType (); t != typeof (Component) && t != null; t = t.BaseType)
+			for (Type t = original.GetType (); t != typeof (Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					object value = f.GetValue (original);
 					Object clone;
 					if (value is Object o && map.TryGetValue (o, out clone))
-						f.SetValue (this, clone);
+						value = clone;
+					f.SetValue (copy, value);
 				}
+			if (copy is MonoBehaviour b)
+				b.awoken = b.started = false;
 		}
 	}
 
@@ -189,11 +193,6 @@ namespace UnityEngine
 					cc.gameObject = copy;
 					copy.components.Add (cc);
 					map [c] = cc;
-					for (Type t = c.GetType (); t != typeof (Component); t = t.BaseType)
-						foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-							f.SetValue (cc, f.GetValue (c));
-					if (cc is MonoBehaviour b)
-						b.awoken = b.started = false;
 				}
 			foreach (Transform child in transform.children)
 				child.gameObject.Clone (copy.transform, map);
@@ -226,10 +225,6 @@ namespace UnityEngine
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
-
-		internal override void Remap (Object original, Dictionary<Object, Object> map)
-		{
-		}
 
 		public Transform parent {
 			get { return parentTransform; }
