@@ -6,7 +6,8 @@ namespace Example
 {
 	/// <summary>
 	/// The start: registers a builder for each scene, loads the first (the argument, LOADGAME by
-	/// default) and reads commands from standard input, one a line, writing the log as it goes.
+	/// default) and reads commands from standard input, one a line, writing the log as it goes;
+	/// the end of the input is the application quitting, which writes PlayerPrefs as the engine does.
 	/// </summary>
 	public static class Program
 	{
@@ -25,6 +26,7 @@ namespace Example
 			string line;
 			while ((line = Console.ReadLine ()) != null)
 				commands.Run (line);
+			PlayerPrefs.Save ();
 			return 0;
 		}
 	}

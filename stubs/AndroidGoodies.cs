@@ -18,8 +18,7 @@ namespace DeadMosquito.AndroidGoodies
 	{
 		public enum ToastLength
 		{
-			Short,
-			Long
+			Short
 		}
 
 		public static void ShowToast (string text, ToastLength length)

@@ -9,34 +9,21 @@ namespace UnityEngine.Purchasing
 {
 	public enum ProductType
 	{
-		Consumable,
-		NonConsumable,
-		Subscription
+		NonConsumable
 	}
 
 	public enum PurchaseProcessingResult
 	{
-		Complete,
-		Pending
+		Complete
 	}
 
 	public enum InitializationFailureReason
 	{
-		PurchasingUnavailable,
-		NoProductsAvailable,
-		AppNotKnown
 	}
 
 	public enum PurchaseFailureReason
 	{
-		PurchasingUnavailable,
-		ExistingPurchasePending,
-		ProductUnavailable,
-		SignatureInvalid,
-		UserCancelled,
-		PaymentDeclined,
-		DuplicateTransaction,
-		Unknown
+		PaymentDeclined
 	}
 
 	public static class GooglePlay
@@ -70,7 +57,6 @@ namespace UnityEngine.Purchasing
 	{
 		public string id { get; internal set; }
 		public string storeSpecificId { get; internal set; }
-		public ProductType type { get; internal set; }
 	}
 
 	public class Product
@@ -119,7 +105,7 @@ namespace UnityEngine.Purchasing
 		public ConfigurationBuilder AddProduct (string id, ProductType type, IDs storeIDs)
 		{
 			string storeId = storeIDs.Where (p => p.Key == GooglePlay.Name).Select (p => p.Value).FirstOrDefault () ?? id;
-			products.all.Add (new Product { definition = new ProductDefinition { id = id, storeSpecificId = storeId, type = type } });
+			products.all.Add (new Product { definition = new ProductDefinition { id = id, storeSpecificId = storeId } });
 			return this;
 		}
 	}

@@ -156,6 +156,10 @@ namespace Tests
 			Assert.Equal (200, PlayerPrefs.GetInt ("gemscore"));
 			Assert.Equal (1, Host.Count ("Reported score successfully"));
 			Assert.Equal (1, Host.Count ("ad: interstitial shown"));
+			commands.Do ("hit debris\nhit Gem\nwait 1");
+			Assert.Equal (200, PlayerPrefs.GetInt ("gemscore"));
+			Assert.Equal (1, Host.Count ("sound: over"));
+			Assert.Equal (1, Host.Count ("Reported score successfully"));
 			commands.Do ("button ShowLeaderBoard");
 			Assert.Contains ("leaderboard: LEADERBOARD_ID best 1", Host.Log);
 		}

@@ -9,7 +9,6 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Force,
 		Impulse
 	}
 
@@ -17,12 +16,11 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool useGravity = true;
-		public float mass = 1;
 
+		/// <summary>An impulse on a body of mass 1.</summary>
 		public void AddForce (float x, float y, float z, ForceMode mode)
 		{
-			if (mode == ForceMode.Impulse)
-				velocity = velocity + new Vector3 (x, y, z) / mass;
+			velocity = velocity + new Vector3 (x, y, z);
 		}
 	}
 
@@ -38,7 +36,6 @@ namespace UnityEngine
 
 	public struct Ray
 	{
-		public Vector3 origin, direction;
 	}
 
 	public struct RaycastHit
@@ -184,7 +181,7 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay (Vector3 position)
 		{
-			return new Ray { origin = transform.position, direction = transform.rotation * Vector3.forward };
+			return new Ray ();
 		}
 	}
 
@@ -202,11 +199,7 @@ namespace UnityEngine
 
 	public enum AndroidActivityIndicatorStyle
 	{
-		DontShow = -1,
-		Large = 0,
-		InversedLarge = 1,
-		Small = 2,
-		InversedSmall = 3
+		Small = 2
 	}
 
 	public static class Handheld

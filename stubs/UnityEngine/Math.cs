@@ -16,7 +16,6 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
 		public static Vector3 down { get { return new Vector3 (0, -1, 0); } }
@@ -133,11 +132,6 @@ namespace UnityEngine
 		{
 			t = Mathf.Clamp (t, 0, 1);
 			return new Color (from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
-		}
-
-		public override string ToString ()
-		{
-			return string.Format (CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 		}
 	}
 

@@ -49,10 +49,10 @@ namespace UnityEngine
 			return base.GetHashCode ();
 		}
 
-		/// <summary>Clones a game object (or a component's game object) into the scene.</summary>
+		/// <summary>Clones a game object into the scene.</summary>
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = original is Component c ? c.gameObject : (GameObject)original;
+			var source = (GameObject)original;
 			var map = new Dictionary<Object, Object> ();
 			GameObject copy = source.Clone (null, map);
 			copy.name = source.name + "(Clone)";
@@ -62,7 +62,7 @@ namespace UnityEngine
 				if (pair.Key is Component part && !(part is Transform))
 					CopyFields (part, (Component)pair.Value, map);
 			PlayerLoop.WakeUp (copy);
-			return original is Component ? copy.GetComponent (original.GetType ()) : copy;
+			return copy;
 		}
 
 		/// <summary>Removes the object at the end of the frame.</summary>
@@ -110,10 +110,6 @@ namespace UnityEngine
 			this.name = name;
 			components.Add (new Transform { gameObject = this });
 			PlayerLoop.objects.Add (this);
-		}
-
-		public GameObject () : this ("New Game Object")
-		{
 		}
 
 		public Transform transform { get { return (Transform)components [0]; } }
@@ -168,9 +164,11 @@ namespace UnityEngine
 			return (T)AddComponent (typeof (T));
 		}
 
-		/// <summary>Calls the method on every behaviour of this object that has it.</summary>
+		/// <summary>Calls the method on every behaviour of this object that has it, unless the object is inactive.</summary>
 		public void SendMessage (string methodName, object value = null)
 		{
+			if (!activeInHierarchy)
+				return;
 			foreach (Component c in components.ToArray ())
 				if (c is MonoBehaviour b)
 					PlayerLoop.Call (b, methodName, value == null ? new object[0] : new [] { value });
@@ -208,9 +206,9 @@ namespace UnityEngine
 
 		public Transform transform { get { return gameObject.transform; } }
 
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 
-		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public override string name { get { return gameObject.name; } }
 
 		public T GetComponent<T> ()
 		{
