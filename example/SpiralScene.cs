@@ -55,10 +55,9 @@ namespace Example
 			container.TRIGGER = Prefab ("TRIGGER", "TRIGGER", true);
 			container.boom = PlayerLoop.Prefab (Obj ("boom"));
 			container.gemset = Many (6, i => {
-				GameObject gem = Obj ("gem" + i, tag: "Gem");
-				gem.AddComponent<Collider> ().isTrigger = true;
+				GameObject gem = Prefab ("gem" + i, "Gem", true);
 				gem.AddComponent<SimpleRotator> ();
-				return PlayerLoop.Prefab (gem);
+				return gem;
 			});
 			container.gem = container.gemset [0];
 			container.is_unlocked = new int[16];
