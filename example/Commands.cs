@@ -8,7 +8,7 @@ namespace Example
 {
 	/// <summary>
 	/// The player's taps as typed commands; each runs at least one frame:
-	/// wait S, tap, tap NAME, button METHOD [N], hit NAME, show.
+	/// wait S, tap, tap NAME, button METHOD [N], hit NAME, skip, show.
 	/// </summary>
 	public class Commands
 	{
@@ -35,6 +35,10 @@ namespace Example
 				break;
 			case "hit":
 				Hit (argument);
+				break;
+			case "skip":
+				Heyzap.HZIncentivizedAd.CloseEarly = true;
+				PlayerLoop.Frame ();
 				break;
 			case "show":
 				Show ();

@@ -30,9 +30,9 @@ public class CUBEVALUES : MonoBehaviour
         {
             CUBEVALUES temp_values = col.gameObject.GetComponent<CUBEVALUES>();
             
-            // Only cubes one row above or below count as normal contact. With rownum 3, rows 2 and
-            // 4 are ignored, while rows 3 or 5 mark it like the floor.
-            if (temp_values.rownum != rownum - 1 && temp_values.rownum != rownum + 1)
+            // Other objects and cubes one row above or below count as normal contact. With rownum 3,
+            // rows 2 and 4 are ignored, while rows 3 or 5 mark it like the floor.
+            if (temp_values != null && temp_values.rownum != rownum - 1 && temp_values.rownum != rownum + 1)
             {
                 hit_floor = true;
             }

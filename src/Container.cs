@@ -866,6 +866,11 @@ public class Container : MonoBehaviour {
 					myanimatorGIFTBOX.SetTrigger("go");
 					Invoke("giftopensound", 0.4f);
 				}
+				else if ( adState.Equals( "incentivized_result_incomplete" ))
+				{
+					in_video_ad = false;
+					videoadreward_end();
+				}
 			};
 
 			Heyzap.HZIncentivizedAd.SetDisplayListener(listener);

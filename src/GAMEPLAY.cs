@@ -88,7 +88,7 @@ public class GAMEPLAY : MonoBehaviour {
 		Application.targetFrameRate=60;
 
 		Physics.gravity = new Vector3(0,-10,0);
-		is_deleting = false;
+		is_deleting = true;
 		is_detected = false;
 		is_start = false;
 		time_is_up = false;
@@ -423,6 +423,7 @@ public class GAMEPLAY : MonoBehaviour {
 			if(score>highscore){
 				highscore=score;
 				highscoreText.text="BEST "+highscore.ToString();
+				PlayerPrefs.SetInt("highscore",highscore);
 			}
 		}
 

@@ -38,13 +38,15 @@ public class GameCamera : MonoBehaviour {
 
 			angle = 180 + Mathf.Atan2 (xpos, zpos) * 180 / 3.1415927f;
 			
-			transform.rotation = Quaternion.Euler (new Vector3 (12, angle, transform.rotation.z));
-			mylight.transform.rotation = Quaternion.Euler (new Vector3 (50, angle + 330, mylight.transform.rotation.z));
+			transform.rotation = Quaternion.Euler (new Vector3 (12, angle, transform.eulerAngles.z));
+			mylight.transform.rotation = Quaternion.Euler (new Vector3 (50, angle + 330, mylight.transform.eulerAngles.z));
 
 
 			float rotation;
-			if (angle > lastAngle && angle > 300) {	
+			if (angle - lastAngle > 180) {	
 				rotation = Mathf.Abs (angle - 360) + lastAngle;
+			} else if (lastAngle - angle > 180) {
+				rotation = Mathf.Abs (lastAngle - 360) + angle;
 			} else {
 				rotation = Mathf.Abs (angle - lastAngle);
 			}

@@ -1,5 +1,5 @@
 // Stand-in for the Heyzap ads plug-in (not rebuilt): every call is written to the log. One
-// rewarded video can be fetched; the player watches it to the end.
+// rewarded video can be fetched; the player watches it to the end unless the host closes it early.
 using UnityEngine;
 
 namespace Heyzap
@@ -52,6 +52,9 @@ namespace Heyzap
 
 		static bool ready, playing;
 
+		/// <summary>Set by the host: the player closes the next video before its end.</summary>
+		public static bool CloseEarly;
+
 		public static void Fetch ()
 		{
 			Debug.Log ("ad: rewarded video fetched");
@@ -71,14 +74,16 @@ namespace Heyzap
 			ready = false;
 		}
 
-		/// <summary>A listener set while a video plays hears that it was watched to the end.</summary>
+		/// <summary>A listener set while a video plays hears whether it was watched to the end.</summary>
 		public static void SetDisplayListener (AdDisplayListener listener)
 		{
 			Debug.Log ("ad: rewarded video listener set");
 			if (!playing)
 				return;
 			playing = false;
-			listener ("incentivized_result_complete", "default");
+			string result = CloseEarly ? "incentivized_result_incomplete" : "incentivized_result_complete";
+			CloseEarly = false;
+			listener (result, "default");
 		}
 	}
 }

@@ -57,6 +57,7 @@ namespace Tests
 			Assert.Equal ("1X", game.scoreText.text);
 			Assert.Equal ("+1", game.bonusText.text);
 			Assert.Equal ("BEST 1", game.highscoreText.text);
+			Assert.Equal (1, PlayerPrefs.GetInt ("highscore"));
 		}
 
 		/// <summary>Drops the sliding cube, then gives the stack these colours before it is checked.</summary>

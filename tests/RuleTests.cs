@@ -19,14 +19,15 @@ namespace Tests
 			Assert.Throws<ArgumentOutOfRangeException> (() => ColorManager.hexToColor ("#FF8000"));
 		}
 
-		static bool Contact (string otherTag, int otherRow)
+		static bool Contact (string otherTag, int? otherRow)
 		{
 			Host.Start ("empty");
 			var cube = new GameObject ("cube").AddComponent<CUBEVALUES> ();
 			cube.rownum = 3;
 			var other = new GameObject ("other") { tag = otherTag };
 			other.AddComponent<Collider> ();
-			other.AddComponent<CUBEVALUES> ().rownum = otherRow;
+			if (otherRow != null)
+				other.AddComponent<CUBEVALUES> ().rownum = otherRow.Value;
 			PlayerLoop.Frame ();
 			PlayerLoop.Touch (cube.gameObject, other);
 			return cube.hit_floor;
@@ -40,6 +41,8 @@ namespace Tests
 			Assert.False (Contact ("Untagged", 4));
 			Assert.True (Contact ("Untagged", 3));
 			Assert.True (Contact ("Untagged", 5));
+			Assert.False (Contact ("Untagged", null));
+			Assert.DoesNotContain (Host.Log, line => line.StartsWith ("error: "));
 		}
 
 		[Fact]

@@ -107,6 +107,14 @@ namespace Tests
 			Assert.DoesNotContain ("ad: banner shown at the bottom", Host.Log);
 		}
 
+		/// <summary>Puts the camera's ball at this angle around the spiral's axis for the camera to follow.</summary>
+		static void MoveBall (GameCamera camera, float angle)
+		{
+			float a = (angle - 180) * Mathf.Deg2Rad;
+			camera.ball.transform.position = new Vector3 (Mathf.Sin (a), 0, Mathf.Cos (a));
+			camera.ManualUpdate ();
+		}
+
 		[Fact]
 		public void ATapStartsTheBallSpiralingAndATapJumpsOnceUntilItLands ()
 		{
@@ -118,6 +126,11 @@ namespace Tests
 			commands.Do ("wait 3");
 			Assert.True (game.is_rotating);
 			Assert.True (game.gameCamera.totalRotation > 360);
+			MoveBall (game.gameCamera, 310);
+			float turned = game.gameCamera.totalRotation;
+			foreach (float angle in new [] { 311f, 358f, 2f })
+				MoveBall (game.gameCamera, angle);
+			Assert.Equal (turned + 52, game.gameCamera.totalRotation, 2);
 			Assert.True (game.BallContainer.transform.position.y < 0);
 			Assert.True (Clones ("slide") > 3);
 			Rigidbody body = game.fakeball.GetComponent<Rigidbody> ();
@@ -210,6 +223,12 @@ namespace Tests
 			commands.Do ("wait 3");
 			Assert.True (game.LOGO.activeSelf && game.GIFT_SPARK.activeSelf && !game.GIFTBOX.activeSelf);
 			Assert.Equal ("20", game.gemscoreText.text);
+
+			commands = Launch (launches: 4);
+			game = Game;
+			commands.Do ("skip\ntap VIDEOAD\nwait 0.1");
+			Assert.Equal (0, PlayerPrefs.GetInt ("gemscore"));
+			Assert.True (game.LOGO.activeSelf && game.GAMESTART_OVERLAYS.activeSelf && game.ball.activeSelf && !game.GIFTBOX.activeSelf);
 
 			commands = Launch ();
 			commands.Do ("tap\nwait 1.5\nhit debris\nwait 1\nbutton call_ad_gameover");
