@@ -23,7 +23,6 @@ public class GameCamera : MonoBehaviour {
 	public void ManualUpdate () {
 
 		float bax = ball.transform.position.x;
-		float bay = ball.transform.position.y;
 		float baz = ball.transform.position.z;
 
 
@@ -36,7 +35,7 @@ public class GameCamera : MonoBehaviour {
 		if (!container.is_gameover) {
 
 
-			angle = 180 + Mathf.Atan2 (xpos, zpos) * 180 / 3.1415927f;
+			angle = 180 + Mathf.Atan2 (xpos, zpos) * 180 / Mathf.PI;
 			
 			transform.rotation = Quaternion.Euler (new Vector3 (12, angle, transform.eulerAngles.z));
 			mylight.transform.rotation = Quaternion.Euler (new Vector3 (50, angle + 330, mylight.transform.eulerAngles.z));
