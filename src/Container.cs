@@ -200,7 +200,7 @@ public class Container : MonoBehaviour {
         
         Utilities.Check();
 
-        float aspect = (float)Screen.width / (float)Screen.height;
+        float aspect = (float)Screen.width / Screen.height;
         if (aspect > 0.7f) {
             scoreTxt.transform.localPosition = new Vector3(180.0f,scoreTxt.transform.localPosition.y, scoreTxt.transform.localPosition.z);
             gemscoreTxt.transform.localPosition = new Vector3(-270.0f,gemscoreTxt.transform.localPosition.y, gemscoreTxt.transform.localPosition.z);
@@ -581,7 +581,6 @@ public class Container : MonoBehaviour {
             isJumping = false;
 
             if (col.gameObject != activeSlide) {
-                int lastIndexOfslides = totalSlides;
                 activeSlide.tag = "slide_passed";
                 activeSlide = col.gameObject;
                 slideIndex++;
@@ -604,7 +603,7 @@ public class Container : MonoBehaviour {
             ball.SetActive(false);
             is_gameover = true;
             stars.worldVelocity = new Vector3(0f, 0f, 0f);
-            GameObject newgameover = Instantiate(boom, new Vector3(ball.transform.position.x, ball.transform.position.y, ball.transform.position.z), Quaternion.identity) as GameObject;
+            Instantiate(boom, ball.transform.position, Quaternion.identity);
             if (is_sound_off != 1) {
                 over.Play();
             }
