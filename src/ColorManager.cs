@@ -53,11 +53,11 @@ public class ColorManager : Singleton<ColorManager>
 	/// Copies six textures from the chosen set. textures needs at least six slots, and index i
 	/// lines up with colorset i.
 	/// </summary>
-	public void TextureInitialize(int temp)
+	public void TextureInitialize(int textureid)
 	{
 		for (int i = 0; i < 6; i++)
 		{
-			textures[i] = texturearray[temp].mytextures[i];
+			textures[i] = texturearray[textureid].mytextures[i];
 		}
 
 
@@ -72,7 +72,7 @@ public class ColorManager : Singleton<ColorManager>
 	{
 	    // Range with int arguments excludes the max, so this is 0 or 1; 0 picks the night
 	    // background.
-	    int temp = Random.Range(0, 2);
+	    int daynight = Random.Range(0, 2);
 
         if (lastcolor == 0)
         {
@@ -112,7 +112,7 @@ public class ColorManager : Singleton<ColorManager>
         StartCoroutine(ColorTo(debrisMaterial, "_Color", ColorManager.hexToColor(debriscolor[colorset]), time));
 
 
-        if (temp == 0)
+        if (daynight == 0)
         {
             StartCoroutine(CamColorTo("_Color", ColorManager.hexToColor(bgcolor_night[colorset]), time));
             
@@ -142,7 +142,7 @@ public class ColorManager : Singleton<ColorManager>
 
 	public void ColorInitialize()
 	{
-        int temp = Random.Range(0, 2);
+        int daynight = Random.Range(0, 2);
 
         // Rerolls until the set differs from the last three used. At most three of the six values
         // are excluded, so the loop ends.
@@ -165,7 +165,7 @@ public class ColorManager : Singleton<ColorManager>
 		slideMaterial.SetColor("_RightColor", ColorManager.hexToColor(slidecolor[colorset]));
 		slideMaterial.SetColor("_RimColor", ColorManager.hexToColor(slidecolor[colorset]));
 
-        if (temp == 0)
+        if (daynight == 0)
         {
             mycamera.backgroundColor = ColorManager.hexToColor(bgcolor_night[colorset]);
             BG.GetComponent<Image>().color = ColorManager.hexToColor(bgcolor_night[colorset]);

@@ -433,15 +433,15 @@ public class Container : MonoBehaviour {
             activeSlide = newslide;
         }
         Vector3[] debpos = new Vector3[8];
-        float temp = -0.08f;
-        debpos[0] = new Vector3(0.275f, (2.18f-temp), 0f);
-        debpos[1] = new Vector3(0.56f, (1.925f-temp), -0.736f);
-        debpos[2] = new Vector3(1.275f, (1.68f-temp), -1.025f);
-        debpos[3] = new Vector3(2.0f, (1.425f-temp), -0.7f);
-        debpos[4] = new Vector3(2.275f, (1.178f-temp), 0f);
-        debpos[5] = new Vector3(1.985f, (0.925f-temp), 0.736f);
-        debpos[6] = new Vector3(1.275f, (0.68f-temp), 1.025f);
-        debpos[7] = new Vector3(0.59f, (0.44f-temp), 0.742f);
+        float heightOffset = -0.08f;
+        debpos[0] = new Vector3(0.275f, (2.18f-heightOffset), 0f);
+        debpos[1] = new Vector3(0.56f, (1.925f-heightOffset), -0.736f);
+        debpos[2] = new Vector3(1.275f, (1.68f-heightOffset), -1.025f);
+        debpos[3] = new Vector3(2.0f, (1.425f-heightOffset), -0.7f);
+        debpos[4] = new Vector3(2.275f, (1.178f-heightOffset), 0f);
+        debpos[5] = new Vector3(1.985f, (0.925f-heightOffset), 0.736f);
+        debpos[6] = new Vector3(1.275f, (0.68f-heightOffset), 1.025f);
+        debpos[7] = new Vector3(0.59f, (0.44f-heightOffset), 0.742f);
         int startPoint = totalSlides * 8;
         int startPointend = startPoint + 7;
         int currentPoint = debrisIndex;
@@ -495,7 +495,7 @@ public class Container : MonoBehaviour {
                         GameObject newgem = Instantiate(gemset[ColorManager.Instance.colorset], new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
                         newgem.transform.rotation = Quaternion.Euler(new Vector3(0f, deb + 45, 0f));
                         newgem.transform.parent = tempSlide.transform;
-                        newgem.transform.localPosition = new Vector3(debpos[gempos2].x, (debpos[gempos2].y + 0.16f + temp), debpos[gempos2].z);
+                        newgem.transform.localPosition = new Vector3(debpos[gempos2].x, (debpos[gempos2].y + 0.16f + heightOffset), debpos[gempos2].z);
                     }
                     
                 }
@@ -1304,12 +1304,12 @@ public class Container : MonoBehaviour {
         unlockball(15);
     }
 
-    IEnumerator socialunlock(int temp, float delaytime) {
+    IEnumerator socialunlock(int id, float delaytime) {
         yield return new WaitForSeconds(delaytime);
-        is_unlocked[temp] = 1;
+        is_unlocked[id] = 1;
         checklockers[characterid].SetActive(false);
-        characterid = temp;
-        lockers[temp].SetActive(false);
+        characterid = id;
+        lockers[id].SetActive(false);
         checklockers[characterid].SetActive(true);
         
         if (is_sound_off != 1) {
@@ -1318,20 +1318,20 @@ public class Container : MonoBehaviour {
         is_something_unlocked = true;
     }
 
-    public void unlockball(int temp) {
-        if (temp == 1) {
+    public void unlockball(int id) {
+        if (id == 1) {
             PlayerPrefs.SetInt("is_unlocked1", 1);
             PlayerPrefs.Save();
             likefacebook();
-            StartCoroutine(socialunlock(temp, 0.5f));
-        } else if (temp == 2) {
+            StartCoroutine(socialunlock(id, 0.5f));
+        } else if (id == 2) {
             PlayerPrefs.SetInt("is_unlocked2", 1);
             PlayerPrefs.Save();
             liketwitter();
-            StartCoroutine(socialunlock(temp, 0.5f));
+            StartCoroutine(socialunlock(id, 0.5f));
         } else {
             if (gemscore >= gemunlockamount) {
-                is_unlocked[temp] = 1;
+                is_unlocked[id] = 1;
 
                 PlayerPrefs.SetInt("is_unlocked1", is_unlocked[1]);
                 PlayerPrefs.SetInt("is_unlocked2", is_unlocked[2]);
@@ -1350,8 +1350,8 @@ public class Container : MonoBehaviour {
                 PlayerPrefs.SetInt("is_unlocked15", is_unlocked[15]);
 
                 checklockers[characterid].SetActive(false);
-                characterid = temp;
-                lockers[temp].SetActive(false);
+                characterid = id;
+                lockers[id].SetActive(false);
                 checklockers[characterid].SetActive(true);
 
 
@@ -1371,9 +1371,9 @@ public class Container : MonoBehaviour {
             
     }
 
-    public void unlocktexture(int temp) {
+    public void unlocktexture(int id) {
         if (gemscore >= gemunlockamount) {
-            is_unlocked_texture[temp] = 1;
+            is_unlocked_texture[id] = 1;
 
             PlayerPrefs.SetInt("is_unlocked_texture1", is_unlocked_texture[1]);
             PlayerPrefs.SetInt("is_unlocked_texture2", is_unlocked_texture[2]);
@@ -1383,8 +1383,8 @@ public class Container : MonoBehaviour {
             PlayerPrefs.SetInt("is_unlocked_texture6", is_unlocked_texture[6]);
             PlayerPrefs.SetInt("is_unlocked_texture7", is_unlocked_texture[7]);
             texturechecklockers[textureid].SetActive(false);
-            textureid = temp;
-            texturelockers[temp].SetActive(false);
+            textureid = id;
+            texturelockers[id].SetActive(false);
             texturechecklockers[textureid].SetActive(true);
             gemscore = gemscore - gemunlockamount;
             gemscoreText.text = gemscore.ToString();
@@ -1402,9 +1402,9 @@ public class Container : MonoBehaviour {
     }
 
     public void unlockalltextures() {
-        for (int aaa = 0; aaa < 8; aaa++) {
-            is_unlocked_texture[aaa] = 1;
-            texturelockers[aaa].SetActive(false);
+        for (int i = 0; i < 8; i++) {
+            is_unlocked_texture[i] = 1;
+            texturelockers[i].SetActive(false);
         }
         if (is_sound_off != 1) {
             start.Play();
@@ -1412,9 +1412,9 @@ public class Container : MonoBehaviour {
     }
 
     public void unlockallballs() {
-        for (int aaa = 0; aaa < 16; aaa++) {
-            is_unlocked[aaa] = 1;
-            lockers[aaa].SetActive(false);
+        for (int i = 0; i < 16; i++) {
+            is_unlocked[i] = 1;
+            lockers[i].SetActive(false);
         }
         if (is_sound_off != 1) {
             start.Play();

@@ -209,8 +209,8 @@ public class HOWTO : MonoBehaviour
     public void starter()
     {
         cube1.tag = "CUBE";
-        Animator cubGO = cube1.GetComponent<Animator>();
-        cubGO.SetTrigger("go");
+        Animator cubeAnimator = cube1.GetComponent<Animator>();
+        cubeAnimator.SetTrigger("go");
         finger.SetActive(true);
         condition = 0;
     }
@@ -243,8 +243,8 @@ public class HOWTO : MonoBehaviour
 	{
 		cube3.SetActive (true);
 		cube2.tag = "CUBE";
-		Animator cubGO = cube2.GetComponent<Animator> ();
-		cubGO.SetTrigger ("go");
+		Animator cubeAnimator = cube2.GetComponent<Animator> ();
+		cubeAnimator.SetTrigger ("go");
 		finger.SetActive (true);
 		condition = 1;
 	}
@@ -259,8 +259,8 @@ public class HOWTO : MonoBehaviour
 	public void cube5__ ()
 	{
 		cube5.tag = "CUBE";
-		Animator cubGO = cube5.GetComponent<Animator> ();
-		cubGO.SetTrigger ("go");
+		Animator cubeAnimator = cube5.GetComponent<Animator> ();
+		cubeAnimator.SetTrigger ("go");
 		finger.SetActive (true);
 		condition = 2;
 	}
@@ -282,8 +282,8 @@ public class HOWTO : MonoBehaviour
 	public void cube7__ ()
 	{
         cube11.tag = "CUBE";
-        Animator cubGO = cube11.GetComponent<Animator>();
-        cubGO.SetTrigger("go");
+        Animator cubeAnimator = cube11.GetComponent<Animator>();
+        cubeAnimator.SetTrigger("go");
         finger.SetActive(true);
         condition = 3;
 	}
@@ -460,8 +460,8 @@ public class HOWTO : MonoBehaviour
     public void numbers2()
     {
         cube14.tag = "CUBE";
-        Animator cubGO = cube14.GetComponent<Animator>();
-        cubGO.SetTrigger("go");
+        Animator cubeAnimator = cube14.GetComponent<Animator>();
+        cubeAnimator.SetTrigger("go");
         finger2.SetActive(true);
         condition = 4;
 
