@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The cube game's jobs (J1 to J6), driven through the example's scenes and commands.</summary>
+	/// <summary>The cube game's jobs, driven through the example's scenes and commands.</summary>
 	public class CubeGameTests
 	{
 		static int[] Colors (GAMEPLAY game, int count)

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The spiral game's jobs (J7 to J21), driven through the example's scene and commands.</summary>
+	/// <summary>The spiral game's jobs, driven through the example's scene and commands.</summary>
 	public class SpiralGameTests
 	{
 		/// <summary>Starts the scene after the given launches of this run, with these saved values.</summary>
